@@ -200,7 +200,7 @@ namespace Jalmevo.TTC.DocEngine
         {
             Encoding utf8 = Encoding.UTF8;
 
-            using (var reader = new StreamReader(stream, utf8))
+            using (var reader = new StreamReader(stream, utf8, true, 1024, true))
             {
                 return reader.ReadToEnd();
             }
@@ -340,8 +340,6 @@ namespace Jalmevo.TTC.DocEngine
             /// <returns> Содержимое в виде строки </returns>
             public string GetAsString()
             {
-                // Disposing the StreamReader in ReadAsUtf8String also closes the cached stream, so
-                // a later read of the same item fails.
                 var result = _reader.AsStringReader(MemoryStream, _itemName);
 
                 string strResult = result as string;
