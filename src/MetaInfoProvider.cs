@@ -49,8 +49,7 @@ namespace Jalmevo.TTC.DocEngine
         }
 
         /// <summary>
-        /// Picks the first file in the folder whose name ends with the handle, ignoring case, so a
-        /// handle matching several files resolves to whichever the directory listing returns first.
+        /// Picks the first file in the folder whose name is the handle, ignoring case.
         /// </summary>
         private string GetTemplateFilePath(string templateHandle)
         {
@@ -59,9 +58,8 @@ namespace Jalmevo.TTC.DocEngine
 
             var filesPath = Directory.GetFiles(TemplateFolder);
 
-            // The suffix match is not anchored to a file name boundary: handle "a.zip" also
-            // matches "xa.zip".
-            var filePath = Array.Find(filesPath, (file => file.EndsWith(templateHandle, true,
+            // The suffix match is anchored at the separator: handle "a.zip" does not match "xa.zip".
+            var filePath = Array.Find(filesPath, (file => file.EndsWith(Path.DirectorySeparatorChar + templateHandle, true,
                                                                       System.Globalization.CultureInfo.CurrentCulture)));
             if (string.IsNullOrEmpty(filePath) || !File.Exists(filePath))
                 throw new TemplateException(string.Format("Не найден файл шаблона: {0}", templateHandle));
