@@ -56,10 +56,10 @@ namespace Jalmevo.TTC.DocEngine
             if (!Directory.Exists(TemplateFolder))
                 throw new TemplateException(string.Format("Отсутствует каталог с формами '{0}'", TemplateFolder));
 
-            var filesPath = Directory.GetFiles(TemplateFolder);
+            var filePaths = Directory.GetFiles(TemplateFolder);
 
             // The suffix match is anchored at the separator: handle "a.zip" does not match "xa.zip".
-            var filePath = Array.Find(filesPath, (file => file.EndsWith(Path.DirectorySeparatorChar + templateHandle, true,
+            var filePath = Array.Find(filePaths, (file => file.EndsWith(Path.DirectorySeparatorChar + templateHandle, true,
                                                                       System.Globalization.CultureInfo.CurrentCulture)));
             if (string.IsNullOrEmpty(filePath) || !File.Exists(filePath))
                 throw new TemplateException(string.Format("Не найден файл шаблона: {0}", templateHandle));

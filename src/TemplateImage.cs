@@ -169,11 +169,11 @@ namespace Jalmevo.TTC.DocEngine
                 // names decoded that way.
                 using (var zip = ZipFile.Read(stream, new ReadOptions { Encoding = Encoding.GetEncoding(866) }))
                 {
-                    foreach (var itemArchive in zip)
+                    foreach (var entry in zip)
                     {
                         using (var itemStream = new MemoryStream())
                         {
-                            itemArchive.Extract(itemStream);
+                            entry.Extract(itemStream);
 
                             // Rewind after Extract, which leaves the position at the end, or the
                             // reader would read nothing.
@@ -183,7 +183,7 @@ namespace Jalmevo.TTC.DocEngine
                             {
                                 var itemContent = reader.ReadToEnd();
 
-                                content.Add(itemArchive.FileName, itemContent);
+                                content.Add(entry.FileName, itemContent);
                             }
                         }
                     }
@@ -195,11 +195,11 @@ namespace Jalmevo.TTC.DocEngine
 
         private static MetaInfoCatalog DeserializeMetaInfoCatalog(string catalogAsXml)
         {
-            var sr = new XmlSerializer(typeof(MetaInfoCatalog));
+            var serializer = new XmlSerializer(typeof(MetaInfoCatalog));
 
             using (TextReader reader = new StringReader(catalogAsXml))
             {
-                return sr.Deserialize(reader) as MetaInfoCatalog;
+                return serializer.Deserialize(reader) as MetaInfoCatalog;
             }
         }
 

@@ -143,13 +143,13 @@ namespace Jalmevo.TTC.DocEngine
 
         private static MetaInfoCatalog DeserializeMetaInfoCatalog(Stream itemStream)
         {
-            var sr = new XmlSerializer(typeof (MetaInfoCatalog));
+            var serializer = new XmlSerializer(typeof (MetaInfoCatalog));
 
             // Disposing the reader also closes the extract stream; the using block above then
             // disposes it a second time, which is harmless.
             using (var reader = new StreamReader(itemStream, Encoding.UTF8))
             {
-                return sr.Deserialize(reader) as MetaInfoCatalog;
+                return serializer.Deserialize(reader) as MetaInfoCatalog;
             }
         }
 
@@ -206,7 +206,7 @@ namespace Jalmevo.TTC.DocEngine
             }
         }
 
-        private static object NotSupportedReader(Stream arg1, string itemName)
+        private static object NotSupportedReader(Stream stream, string itemName)
         {
             throw new NotSupportedException(string.Format("Элемент шаблона '{0}' не может быть представлен в виде string", itemName));
         }

@@ -51,14 +51,14 @@ namespace Jalmevo.TTC.DocEngine
                 throw new TemplateException(string.Format("Не найден файл шаблона: {0}", templateHandle));
             }
 
-            var templateFilePath = new FileInfo(Path.Combine(TemplateFolder, templateHandle) + ".zip");
-            if (!templateFilePath.Exists)
+            var templateFile = new FileInfo(Path.Combine(TemplateFolder, templateHandle) + ".zip");
+            if (!templateFile.Exists)
             {
                 throw new TemplateException(string.Format("Не найден файл шаблона: {0}", templateHandle));
             }
             // The view copies the file into memory, so the file can be closed on return. The view
             // itself is never disposed here.
-            using (FileStream stream = templateFilePath.OpenRead())
+            using (FileStream stream = templateFile.OpenRead())
             {
                 return new TemplateImageView(stream);
             }
