@@ -1,8 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using TISystems.TTC.DocEngine;
-using Jalmevo.TTC.DocEngine.Properties;
 
 namespace Jalmevo.TTC.DocEngine
 {
@@ -36,13 +36,13 @@ namespace Jalmevo.TTC.DocEngine
             return GetTemplateMetaInfo(templateFile, metaInfoTypeHandle);
         }
 
-        public System.Collections.Generic.IList<string> GetAllTemplateHandles()
+        public IList<string> GetAllTemplateHandles()
         {
             // Listing templates is not supported by this provider.
-            throw new System.NotSupportedException();
+            throw new NotSupportedException();
         }
 
-        public System.Collections.Generic.IList<string> GetTemplateMetaInfoTypeHandles(string templateHandle)
+        public IList<string> GetTemplateMetaInfoTypeHandles(string templateHandle)
         {
             var templateFile = GetTemplateFile(templateHandle);
             return GetTemplateMetaInfoTypes(templateFile);
@@ -80,10 +80,10 @@ namespace Jalmevo.TTC.DocEngine
             return metaInfo;
         }
 
-        private static System.Collections.Generic.IList<string> GetTemplateMetaInfoTypes(byte[] image)
+        private static IList<string> GetTemplateMetaInfoTypes(byte[] image)
         {
             TemplateImage templateImage = TemplateImage.Create(image);
-            return new System.Collections.Generic.List<string>(templateImage.ContentList.Keys);
+            return new List<string>(templateImage.ContentList.Keys);
         }
         #endregion
     }

@@ -159,8 +159,6 @@ namespace Jalmevo.TTC.DocEngine
         /// </summary>
         private Dictionary<string, string> ExtractArchiveToDictionary(byte[] image)
         {
-            Encoding utf8 = Encoding.UTF8;
-
             var content = new Dictionary<string, string>();
 
             using (var stream = new MemoryStream(image))
@@ -179,7 +177,7 @@ namespace Jalmevo.TTC.DocEngine
                             // reader would read nothing.
                             itemStream.Position = 0;
 
-                            using (var reader = new StreamReader(itemStream, utf8))
+                            using (var reader = new StreamReader(itemStream, Encoding.UTF8))
                             {
                                 var itemContent = reader.ReadToEnd();
 

@@ -198,9 +198,7 @@ namespace Jalmevo.TTC.DocEngine
 
         private static object ReadAsUtf8String(Stream stream, string itemName)
         {
-            Encoding utf8 = Encoding.UTF8;
-
-            using (var reader = new StreamReader(stream, utf8, true, 1024, true))
+            using (var reader = new StreamReader(stream, Encoding.UTF8, true, 1024, true))
             {
                 return reader.ReadToEnd();
             }
